@@ -1,0 +1,20 @@
+/*
+ * Saw whose sound starts on start and restarts once the kill clip has played.
+ */
+using UnityEngine;
+
+public class CircularSawMoving : CircularSaw {
+
+	protected override void OnStart ()
+	{
+		base.OnStart ();
+		audio.Play ();
+	}
+
+	protected override float OnPlayerDie (PlayerScript player)
+	{
+		float sz = base.OnPlayerDie (player);
+		audio.PlayDelayed (sz);
+		return sz;
+	}
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+using Game;
+
+public class LevelResetter : MonoBehaviour
+{
+    Vector2 startPosition;
+
+    void Start()
+    {
+        startPosition = transform.position;    
+    }
+
+    public virtual void Reset()
+    {
+        transform.position = startPosition;
+        FollowPath path = GetComponent<FollowPath>();
+        if (path != null)
+        {
+            path.Reset();
+        }
+
+        if (rigidbody2D != null)
+            rigidbody2D.velocity = Vector2.zero;
+    }
+}

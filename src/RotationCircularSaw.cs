@@ -1,0 +1,8 @@
+using UnityEngine;
+
+class RotationCircularSaw : CircularSaw {
+
+    public override void Reset() {
+        
+    }
+}
