@@ -5,12 +5,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-		public delegate void RunDelegate();
-
-		public interface IFixedUpdate {
-			void ExecuteOnFixedUpdate(RunDelegate function);
-		}
-		
+namespace Game {
 		public class FixedUpdate : IFixedUpdate {
 			private List<RunDelegate> delegates = new List<RunDelegate>();
 			
@@ -27,3 +22,4 @@ using UnityEngine;
 				});
 			}
 		}
+}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 using Game;
 
 public class PlayerScript : MonoBehaviour, IResetable, IFixedUpdatable {

@@ -1,0 +1,208 @@
+/*
+ * Stand-in for Unity's 2D physics: bodies move by velocity, gravity and angular velocity; box
+ * colliders report when they start or stop overlapping (collision or trigger messages, with one
+ * contact along the axis of least overlap); a hinge carries its connected body. Nothing is
+ * resolved: bodies don't bounce or push.
+ */
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public struct ContactPoint2D
+	{
+		public Vector2 normal;
+		public Vector2 point;
+	}
+
+	public class Collision2D
+	{
+		public Collider2D collider;
+		public Rigidbody2D rigidbody;
+		public ContactPoint2D[] contacts;
+		public GameObject gameObject { get { return collider.gameObject; } }
+	}
+
+	public class Rigidbody2D : Component
+	{
+		Vector2 v;
+		public float angularVelocity;
+		public float gravityScale = 1f;
+		public bool isKinematic;
+		public bool fixedAngle;
+		public bool simulated = true;
+		bool sleeping;
+
+		public Vector2 velocity {
+			get { return v; }
+			set { v = value; sleeping = false; }
+		}
+
+		public Vector2 position {
+			get { return transform.position; }
+			set { transform.position = new Vector3 (value.x, value.y, transform.position.z); }
+		}
+
+		public float rotation {
+			get { return transform.eulerAngles.z; }
+			set { Vector3 e = transform.eulerAngles; transform.eulerAngles = new Vector3 (e.x, e.y, value); }
+		}
+
+		public void MovePosition (Vector2 to)
+		{
+			sleeping = false;
+			position = to;
+		}
+
+		public void Sleep ()
+		{
+			sleeping = true;
+		}
+
+		internal void Step (float dt)
+		{
+			if (!simulated || isKinematic || sleeping)
+				return;
+			v += Physics2D.gravity * gravityScale * dt;
+			position += v * dt;
+			if (!fixedAngle && angularVelocity != 0)
+				rotation += angularVelocity * dt;
+		}
+	}
+
+	public class Collider2D : Behaviour
+	{
+		public bool isTrigger;
+
+		public virtual Bounds bounds { get { return new Bounds (transform.position, Vector3.zero); } }
+
+		public bool OverlapPoint (Vector2 point)
+		{
+			Bounds b = bounds;
+			return point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y;
+		}
+
+		internal Rigidbody2D attachedRigidbody {
+			get {
+				for (Transform t = transform; t != null; t = t.parent) {
+					Rigidbody2D body = t.GetComponent<Rigidbody2D> ();
+					if (body != null)
+						return body;
+				}
+				return null;
+			}
+		}
+	}
+
+	public class BoxCollider2D : Collider2D
+	{
+		public Vector2 size = Vector2.one;
+		public Vector2 offset;
+
+		public override Bounds bounds {
+			get {
+				Vector3 s = transform.lossyScale;
+				Vector3 center = transform.TransformPoint (offset);
+				return new Bounds (center, new Vector3 (Math.Abs (size.x * s.x), Math.Abs (size.y * s.y), 0));
+			}
+		}
+	}
+
+	public class HingeJoint2D : Behaviour
+	{
+		public Rigidbody2D connectedBody;
+		public Vector2 anchor;
+	}
+
+	public static class Physics2D
+	{
+		public static Vector2 gravity = new Vector2 (0, -9.81f);
+
+		/// <summary>Pairs of colliders that overlap now, with the normal toward the first.</summary>
+		internal static readonly Dictionary<KeyValuePair<Collider2D, Collider2D>, Vector2> contacts =
+			new Dictionary<KeyValuePair<Collider2D, Collider2D>, Vector2> ();
+
+		internal static void Step (float dt)
+		{
+			var bodies = new List<Rigidbody2D> ();
+			var joints = new List<HingeJoint2D> ();
+			var colliders = new List<Collider2D> ();
+			foreach (GameObject go in Engine.objects.ToArray ()) {
+				if (!go.activeInHierarchy || go.destroyed)
+					continue;
+				bodies.AddRange (go.GetComponents<Rigidbody2D> ());
+				joints.AddRange (go.GetComponents<HingeJoint2D> ());
+				foreach (Collider2D c in go.GetComponents<Collider2D> ()) {
+					Rigidbody2D body = c.attachedRigidbody;
+					if (c.enabled && (body == null || body.simulated))
+						colliders.Add (c);
+				}
+			}
+			foreach (Rigidbody2D body in bodies)
+				body.Step (dt);
+			foreach (HingeJoint2D joint in joints) {
+				if (joint.connectedBody != null && joint.enabled)
+					joint.connectedBody.position = joint.transform.TransformPoint (joint.anchor);
+			}
+			Detect (colliders);
+		}
+
+		static void Detect (List<Collider2D> colliders)
+		{
+			var now = new Dictionary<KeyValuePair<Collider2D, Collider2D>, Vector2> ();
+			for (int i = 0; i < colliders.Count; i++) {
+				for (int j = i + 1; j < colliders.Count; j++) {
+					Collider2D a = colliders [i], b = colliders [j];
+					if (a.gameObject == b.gameObject || (a.attachedRigidbody == null && b.attachedRigidbody == null))
+						continue;
+					Bounds ba = a.bounds, bb = b.bounds;
+					float ox = Math.Min (ba.max.x, bb.max.x) - Math.Max (ba.min.x, bb.min.x);
+					float oy = Math.Min (ba.max.y, bb.max.y) - Math.Max (ba.min.y, bb.min.y);
+					if (ox <= 0 || oy <= 0)
+						continue;
+					Vector2 normal = ox < oy
+						? new Vector2 (ba.center.x >= bb.center.x ? 1 : -1, 0)
+						: new Vector2 (0, ba.center.y >= bb.center.y ? 1 : -1);
+					now [new KeyValuePair<Collider2D, Collider2D> (a, b)] = normal;
+				}
+			}
+			foreach (var pair in new List<KeyValuePair<Collider2D, Collider2D>> (contacts.Keys)) {
+				if (!now.ContainsKey (pair)) {
+					Vector2 normal = contacts [pair];
+					contacts.Remove (pair);
+					Notify (pair.Key, pair.Value, normal, false);
+				}
+			}
+			foreach (var entry in now) {
+				if (!contacts.ContainsKey (entry.Key)) {
+					contacts [entry.Key] = entry.Value;
+					Notify (entry.Key.Key, entry.Key.Value, entry.Value, true);
+				} else {
+					contacts [entry.Key] = entry.Value;
+				}
+			}
+		}
+
+		static void Notify (Collider2D a, Collider2D b, Vector2 normal, bool enter)
+		{
+			if (a.isTrigger || b.isTrigger) {
+				string message = enter ? "OnTriggerEnter2D" : "OnTriggerExit2D";
+				Engine.SendMessage (a.gameObject, message, b);
+				Engine.SendMessage (b.gameObject, message, a);
+			} else {
+				string message = enter ? "OnCollisionEnter2D" : "OnCollisionExit2D";
+				Engine.SendMessage (a.gameObject, message, Collision (b, normal, a.bounds.center));
+				Engine.SendMessage (b.gameObject, message, Collision (a, -normal, b.bounds.center));
+			}
+		}
+
+		static Collision2D Collision (Collider2D other, Vector2 normal, Vector3 at)
+		{
+			return new Collision2D {
+				collider = other,
+				rigidbody = other.attachedRigidbody,
+				contacts = new[] { new ContactPoint2D { normal = normal, point = at } }
+			};
+		}
+	}
+}
