@@ -90,12 +90,14 @@ public class CameraScript : MonoBehaviour
 
 	private void OnVectorDrawMoved(PlayerScript sc, Vector3 pos)
 	{
-		// Converted to screen pixels so it can be tested against the screen-space dead zone.
+		// The drag is measured in world units, like its start point; the point is then converted to
+		// screen pixels so it can be tested against the screen-space dead zone.
+		float dragDistance = Vector3.Distance (startMousePoint, pos);
 		pos = camera.WorldToScreenPoint(pos);
 		// Panning starts only when the point is outside the dead zone and at least distanceToMove
 		// from the drag's start point. Otherwise the camera stops following anything.
 		if (!deadMoveZone.Contains (pos) &&
-		    Vector3.Distance (startMousePoint, pos) >= distanceToMove) {
+		    dragDistance >= distanceToMove) {
 			cameraCurrentFollowState = cameraFollowVectorState;
 			cameraFollowVectorState.FollowObject(pos);
 		} 

@@ -1,7 +1,7 @@
 /*
  * Moves a Transform straight toward the current path point by at most speed times frame time per
- * Update, and steps to the next point once within maxDistanceToGoal. The constructor advances onto
- * the first point, but Reset uses its enumerator at whatever position it already has.
+ * Update, and steps to the next point once within maxDistanceToGoal. The constructor and Reset
+ * advance onto the first point.
  */
 using UnityEngine;
 using System.Collections;
@@ -29,5 +29,6 @@ public class FollowPathTransformation : IFollowPathStrategy {
 		public void Reset (IEnumerator<Transform> enumerator)
 		{
 			this.currentPoint = enumerator;
+			currentPoint.MoveNext();
 		}
 }

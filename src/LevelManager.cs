@@ -41,7 +41,6 @@ public class LevelManager : MonoBehaviour
     public void ResetTime()
     {
         levelTime = 0f;
-        deathCount = 0;
     }
 
     public void ResetLevel()

@@ -1,13 +1,14 @@
 using UnityEngine;
 using Game;
 
-public class LevelResetter : MonoBehaviour
+public class LevelResetter : MonoBehaviour, IResetable
 {
     Vector2 startPosition;
 
     void Start()
     {
         startPosition = transform.position;    
+        ResetManager.GetInstance().AddRestable(this);
     }
 
     public virtual void Reset()

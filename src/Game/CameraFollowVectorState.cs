@@ -34,12 +34,12 @@ namespace Game
 			// With a strength of zero, the previous move vector is kept unchanged.
 			if (CameraVectorStrength != 0f) {
 				if (Screen.width > Screen.height) {
-					// The aspect factor uses integer division, so 800x480 gives 1 and y is scaled
-					// by the strength alone.
-					direction.y *= CameraVectorStrength * (Screen.width / Screen.height);
+					// The aspect factor is the screen's aspect, so 800x480 scales y by 1.67 times
+					// the strength.
+					direction.y *= CameraVectorStrength * ((float)Screen.width / Screen.height);
 					direction.x *= CameraVectorStrength;
 				} else {
-					direction.x *= CameraVectorStrength * (Screen.height / Screen.width);
+					direction.x *= CameraVectorStrength * ((float)Screen.height / Screen.width);
 					direction.y *= CameraVectorStrength;
 				}
 				cameraMoveVector = direction;

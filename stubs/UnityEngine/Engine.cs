@@ -210,7 +210,7 @@ namespace UnityEngine
 				m.Invoke (c, args);
 			} catch (TargetInvocationException e) {
 				Errors.Add (e.InnerException);
-				Console.Error.WriteLine ("Exception in " + c.GetType ().Name + "." + message + ": " + e.InnerException);
+				Console.Error.WriteLine ("Exception in " + c.GetType ().Name + "." + message + ": " + e.InnerException.GetType ().Name + ": " + e.InnerException.Message);
 			}
 		}
 
