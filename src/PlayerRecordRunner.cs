@@ -2,7 +2,7 @@
  * Replays all stored attempts from PlayerRecorder at once, as ghost players spawned at the level's
  * player start. StartPlay resets the level and spawns one entry per record. FixedUpdate then
  * advances a shared frame counter, and each entry applies the recorded move whose frame matches
- * it. An entry ends when its player dies, its frames run out or it hits the object named
+ * it. An entry ends when its player dies, its record is empty or it hits the object named
  * MagniteButon. When the run marked isWin ends, everything is cleared, onPlayerFinished is raised
  * and the replay restarts.
  */
@@ -52,11 +52,13 @@ public class PlayerRecordRunner : MonoBehaviour {
 			private bool mainPlayer;
 			
 			private List<RunFrame>.Enumerator currentRecord;
+			private RunFrame current;
 
 			public PlayerEntry(PlayerRecordRunner runner, RunRecord record, GameObject gameObject) {
 				this.record = record;
 				this.gameObject = gameObject;
 				this.runner = runner;
+				mainPlayer = record.isWin;
 				player = gameObject.GetComponent<PlayerScript>();
 				if (record.isWin) {
 					player.PlayerStrategy = new MainPlayerReplayStrategy(player);
@@ -74,6 +76,7 @@ public class PlayerRecordRunner : MonoBehaviour {
 				// Positioned on the first frame here; an empty record leaves Current null, so the
 				// entry ends on its first update.
 				currentRecord.MoveNext();
+				current = currentRecord.Current;
 			}
 
 			void player_onPlayerDead (PlayerScript player)
@@ -89,16 +92,20 @@ public class PlayerRecordRunner : MonoBehaviour {
 			}
 
 			public bool Update() {
-				if (currentRecord.Current != null) {
-					if (runner.frame == currentRecord.Current.frame) {
+				if (current != null) {
+					if (runner.frame == current.frame) {
 						player.Stick(false);
-						float distance =  (player.rigidbody2D.position - currentRecord.Current.position).sqrMagnitude;
+						float distance =  (player.rigidbody2D.position - current.position).sqrMagnitude;
 						if (distance >= DISTANCE_SENSETIVITY) {
-							player.rigidbody2D.position = currentRecord.Current.position;
+							player.rigidbody2D.position = current.position;
 						}
 						
-						((PlayerReplayMoveStrategy)player.MoveStrategy).StartMoving(currentRecord.Current.force);
-						currentRecord.MoveNext();
+						((PlayerReplayMoveStrategy)player.MoveStrategy).StartMoving(current.force);
+						// The last frame stays current after the record ends, so the ghost goes on
+						// until it dies or reaches MagniteButon.
+						if (currentRecord.MoveNext()) {
+							current = currentRecord.Current;
+						}
 					}
 					// While mainPlayer is false, the ghost is killed once the replay reaches the
 					// frame its run ended on.
