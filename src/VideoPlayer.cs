@@ -15,4 +15,10 @@ public class VideoPlayer : MonoBehaviour
     {
         anim = new TextureAnimation(videoPath, frameName, startFrame, endFrame, framesPerSecond);
     }
+
+    void Update()
+    {
+        anim.Update();
+        guiTexture.texture = anim.CurrentTexture;
+    }
 }

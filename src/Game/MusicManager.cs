@@ -38,6 +38,7 @@ namespace Game
                 if (!playListEnumerator.MoveNext())
                 {
                     playListEnumerator = playList.GetEnumerator();
+                    playListEnumerator.MoveNext();
                 }
 
                 return lastClip;

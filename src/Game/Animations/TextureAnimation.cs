@@ -6,6 +6,10 @@ namespace Game.Animations
     {
         private int framesPerSecond;
         private List<string> frameNames = new List<string>();
+        private float passedTime;
+        private int currentFrame = -1;
+
+        public Texture CurrentTexture { get; private set; }
 
         public TextureAnimation(string videoPath, string frameName, int startFrame, int endFrame, int framesPerSecond)
         {
@@ -30,8 +34,29 @@ namespace Game.Animations
 
         public event OnAnimationFinishedDelegate OnAnimationFinished;
 
+        /// <summary>
+        /// Shows the frame that the passed time reaches at framesPerSecond, loading its texture from
+        /// Resources; after the last frame, raises OnAnimationFinished once.
+        /// </summary>
         public virtual void Update()
         {
+            if (currentFrame >= frameNames.Count)
+                return;
+
+            int frame = (int)(passedTime * framesPerSecond);
+            passedTime += Time.deltaTime;
+            if (frame == currentFrame)
+                return;
+
+            currentFrame = frame;
+            if (frame < frameNames.Count)
+            {
+                CurrentTexture = Resources.Load<Texture>(frameNames[frame]);
+            }
+            else if (OnAnimationFinished != null)
+            {
+                OnAnimationFinished(this);
+            }
         }
     }
 }
