@@ -215,6 +215,7 @@ public static class Scenes
 		themes.AddComponent<ThemesImageManager> ();
 		ThemeSlider slider = themes.AddComponent<ThemeSlider> ();
 		slider.Container = Ui ("Container", themes.transform);
+		slider.MoveSpeed = 1500;
 		slider.SelectLevelMenu = selectMenu;
 		slider.LevelGridBuilder = grid;
 		Button ("Next", themes.transform, slider.MoveNext);
