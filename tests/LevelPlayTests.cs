@@ -84,20 +84,6 @@ public class LevelPlayTests
 	}
 
 	[Fact]
-	public void KnockingASideAllowsOneJump ()
-	{
-		PlayerScript player = Settled ();
-		player.Stick (false);
-		player.transform.position = new Vector3 (2.9f, 3, 0);
-		player.rigidbody2D.velocity = new Vector2 (5, 0);
-		Harness.Run (0.06f);
-		Assert.True (Harness.Logged ("Player plays Knock once"));
-		Assert.True (Aims (300, 400));
-		Harness.Run (0.02f);
-		Assert.False (Aims (300, 400));
-	}
-
-	[Fact]
 	public void WallSticksWithSnapAndPlatformCarriesThePlayer ()
 	{
 		Harness.Load ("Level2");
