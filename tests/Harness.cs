@@ -44,14 +44,19 @@ static class Harness
 
 	public static Vector3 Screen (Vector3 world) { return Camera.main.WorldToScreenPoint (world); }
 
-	/// <summary>Presses on the player, drags to the screen point and releases; the fling applies in the next frame.</summary>
-	public static void Fling (float x, float y)
+	/// <summary>
+	/// Presses on the player, drags to the screen point and releases; the fling applies in the next
+	/// frame, which is run too. True when the aim line showed, that is when a jump was allowed.
+	/// </summary>
+	public static bool Fling (float x, float y)
 	{
 		Vector3 at = Screen (Player.transform.position);
 		Device.Press (at.x, at.y);
 		Device.Drag (x, y);
+		bool aimed = Player.GetComponent<LineRenderer> ().vertexCount == 2;
 		Device.Release ();
 		Engine.Frame ();
+		return aimed;
 	}
 
 	public static bool Logged (string text) { return Debug.Lines.Exists (l => l.Contains (text)); }

@@ -119,6 +119,7 @@ public class LevelEndTests
 			counts.Add (Ghosts);
 		}
 		Assert.Equal (1, finished);
+		Assert.Equal ("00:00:00.000", Harness.Find ("TimeCanvasInfo").GetComponent<Text> ().text);
 		Assert.Contains (1, counts);
 		Engine.Frame ();
 		Assert.Equal (2, Ghosts);

@@ -29,18 +29,6 @@ public class LevelPlayTests
 		return p;
 	}
 
-	/// <summary>Presses and drags; true when the aim line shows, that is when a jump is allowed. Then releases.</summary>
-	static bool Aims (float x, float y)
-	{
-		Vector3 at = Harness.Screen (Harness.Player.transform.position);
-		Device.Press (at.x, at.y);
-		Device.Drag (x, y);
-		bool aimed = Harness.Player.GetComponent<LineRenderer> ().vertexCount == 2;
-		Device.Release ();
-		Engine.Frame ();
-		return aimed;
-	}
-
 	static void Aim (RuntimePlatform platform)
 	{
 		Harness.Load ("Level2", platform);
@@ -76,11 +64,11 @@ public class LevelPlayTests
 	public void InTheAirOneMoreJumpThenNone ()
 	{
 		Settled ();
-		Assert.True (Aims (400, 400));
+		Assert.True (Harness.Fling (400, 400));
 		Harness.Run (0.1f);
-		Assert.True (Aims (420, 400));
+		Assert.True (Harness.Fling (420, 400));
 		Harness.Run (0.1f);
-		Assert.False (Aims (420, 400));
+		Assert.False (Harness.Fling (420, 400));
 	}
 
 	[Fact]
@@ -106,7 +94,7 @@ public class LevelPlayTests
 		Assert.True (platform.transform.position.x > 8.5f);
 		Assert.Equal (platform.transform.position.x, player.transform.position.x, 1);
 
-		Assert.True (Aims (400, 400));
+		Assert.True (Harness.Fling (400, 400));
 		Assert.Null (platform.GetComponent<HingeJoint2D> ());
 		float stoppedAt = platform.transform.position.x;
 		Harness.Run (0.5f);
@@ -289,7 +277,7 @@ public class LevelPlayTests
 		Harness.Run (0.3f);
 		PlayerScript player = Harness.Player;
 		Assert.Null (GameObject.Find ("JumpPoint2"));
-		Assert.False (Aims (500, 400));
+		Assert.False (Harness.Fling (500, 400));
 
 		Harness.Click ("JumpPoint1");
 		Assert.True (player.rigidbody2D.velocity.x > 0);
@@ -298,7 +286,7 @@ public class LevelPlayTests
 		Assert.Null (GameObject.Find ("TutorialArrow"));
 		Assert.Null (GameObject.Find ("JumpPoint2"));
 		Harness.Run (1f);
-		Assert.True (Aims (500, 400));
+		Assert.True (Harness.Fling (500, 400));
 
 		player.transform.position = new Vector3 (0, 6, 0);
 		Harness.Run (0.04f);
@@ -314,7 +302,7 @@ public class LevelPlayTests
 		player.transform.position = new Vector3 (5, 1, 0);
 		Harness.Run (0.04f);
 		Assert.NotNull (GameObject.Find ("HintPanel"));
-		Assert.True (Aims (500, 400));
+		Assert.True (Harness.Fling (500, 400));
 		Assert.Null (GameObject.Find ("HintPanel"));
 
 		player.Stick (true);

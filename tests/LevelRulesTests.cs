@@ -81,20 +81,9 @@ public class LevelRulesTests
 		player.rigidbody2D.velocity = new Vector2 (vx, vy);
 		Harness.Run (0.06f);
 		Assert.True (Harness.Logged ("Player plays Knock once"));
-		Assert.True (Aims (player));
+		Assert.True (Harness.Fling (300, 400));
 		Harness.Run (0.02f);
-		Assert.False (Aims (player));
-	}
-
-	static bool Aims (PlayerScript player)
-	{
-		Vector3 at = Harness.Screen (player.transform.position);
-		Device.Press (at.x, at.y);
-		Device.Drag (300, 400);
-		bool aimed = player.GetComponent<LineRenderer> ().vertexCount == 2;
-		Device.Release ();
-		Engine.Frame ();
-		return aimed;
+		Assert.False (Harness.Fling (300, 400));
 	}
 
 	static Collision2D Touching (string name, float nx, float ny)
