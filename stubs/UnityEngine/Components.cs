@@ -137,8 +137,9 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Keeps bool parameters; a trigger is a bool set until reset, as in Unity. The scene stands in
-	/// for a clip's animation events with AddEvent: the method is sent a given time after the trigger.
+	/// Keeps bool parameters; a trigger is a bool that stays set, as nothing consumes it. The scene
+	/// stands in for a clip's animation events with AddEvent: the method is sent a given time after
+	/// the trigger.
 	/// </summary>
 	public class Animator : Behaviour
 	{
@@ -147,7 +148,6 @@ namespace UnityEngine
 
 		public bool GetBool (string name) { bool v; return bools.TryGetValue (name, out v) && v; }
 		public void SetBool (string name, bool value) { bools [name] = value; }
-		public void ResetTrigger (string name) { bools [name] = false; }
 
 		public void SetTrigger (string name)
 		{

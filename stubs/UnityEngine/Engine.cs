@@ -117,7 +117,7 @@ namespace UnityEngine
 			}
 			if (Time.timeScale > 0) {
 				Broadcast ("FixedUpdate");
-				Physics2D.Step (FixedDeltaTime);
+				Physics2D.Step (FrameTime);
 			}
 			Broadcast ("Update");
 			RunInvocations ();
@@ -128,8 +128,6 @@ namespace UnityEngine
 			if (pendingScene >= 0)
 				Load (pendingScene);
 		}
-
-		static float FixedDeltaTime { get { return FrameTime; } }
 
 		/// <summary>Runs frames for the given seconds.</summary>
 		public static void Run (float seconds)
@@ -224,9 +222,11 @@ namespace UnityEngine
 			List<Invocation> due = invocations.FindAll (i => i.due <= Time.time + 1e-4f);
 			invocations.RemoveAll (due.Contains);
 			foreach (Invocation i in due) {
-				if (i.target is MonoBehaviour && Alive (i.target))
+				if (!Alive (i.target))
+					continue;
+				if (i.target is MonoBehaviour)
 					Call (i.target, i.method);
-				else if (!(i.target is MonoBehaviour) && Alive (i.target))
+				else
 					SendMessage (i.target.gameObject, i.method, null);
 			}
 		}

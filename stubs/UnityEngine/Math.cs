@@ -165,7 +165,6 @@ namespace UnityEngine
 
 		public bool Contains (Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
 		public bool Contains (Vector3 p) { return Contains ((Vector2)p); }
-		public override string ToString () { return string.Format ("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
 	}
 
 	public struct Bounds
@@ -187,7 +186,6 @@ namespace UnityEngine
 
 		public static Color clear { get { return new Color (0, 0, 0, 0); } }
 		public static Color black { get { return new Color (0, 0, 0, 1); } }
-		public static Color white { get { return new Color (1, 1, 1, 1); } }
 		public static Color green { get { return new Color (0, 1, 0, 1); } }
 
 		public static Color Lerp (Color a, Color b, float t)

@@ -352,8 +352,6 @@ namespace UnityEngine
 			return current;
 		}
 
-		public int childCount { get { return children.Count; } }
-
 		public IEnumerator GetEnumerator () { return new List<Transform> (children).GetEnumerator (); }
 	}
 

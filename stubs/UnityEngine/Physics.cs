@@ -12,13 +12,11 @@ namespace UnityEngine
 	public struct ContactPoint2D
 	{
 		public Vector2 normal;
-		public Vector2 point;
 	}
 
 	public class Collision2D
 	{
 		public Collider2D collider;
-		public Rigidbody2D rigidbody;
 		public ContactPoint2D[] contacts;
 		public GameObject gameObject { get { return collider.gameObject; } }
 	}
@@ -191,17 +189,16 @@ namespace UnityEngine
 				Engine.SendMessage (b.gameObject, message, a);
 			} else {
 				string message = enter ? "OnCollisionEnter2D" : "OnCollisionExit2D";
-				Engine.SendMessage (a.gameObject, message, Collision (b, normal, a.bounds.center));
-				Engine.SendMessage (b.gameObject, message, Collision (a, -normal, b.bounds.center));
+				Engine.SendMessage (a.gameObject, message, Collision (b, normal));
+				Engine.SendMessage (b.gameObject, message, Collision (a, -normal));
 			}
 		}
 
-		static Collision2D Collision (Collider2D other, Vector2 normal, Vector3 at)
+		static Collision2D Collision (Collider2D other, Vector2 normal)
 		{
 			return new Collision2D {
 				collider = other,
-				rigidbody = other.attachedRigidbody,
-				contacts = new[] { new ContactPoint2D { normal = normal, point = at } }
+				contacts = new[] { new ContactPoint2D { normal = normal } }
 			};
 		}
 	}

@@ -141,17 +141,13 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public byte[] bytes;
-		public string text { get { return Encoding.UTF8.GetString (bytes); } }
 	}
 
 	public class Texture : Object { }
 
 	public class Texture2D : Texture { }
 
-	public class Sprite : Object
-	{
-		public Texture2D texture;
-	}
+	public class Sprite : Object { }
 
 	public class AudioClip : Object
 	{
@@ -191,10 +187,9 @@ namespace UnityEngine
 			case ".txt":
 				return new TextAsset { name = name, bytes = File.ReadAllBytes (file) };
 			case ".png":
-				Texture2D texture = new Texture2D { name = name };
 				if (type == typeof (Sprite))
-					return new Sprite { name = name, texture = texture };
-				return texture;
+					return new Sprite { name = name };
+				return new Texture2D { name = name };
 			case ".wav":
 				return new AudioClip { name = name, length = WavLength (File.ReadAllBytes (file)) };
 			}
