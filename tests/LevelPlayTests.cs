@@ -226,16 +226,22 @@ public class LevelPlayTests
 		Assert.True (saw.position.x < 19.5f && saw.position.y > 3.5f);
 	}
 
+	/// <summary>Drops the player onto the falling platform.</summary>
+	static GameObject LandOnFallingPlatform ()
+	{
+		PlayerScript player = Settled ();
+		player.Stick (false);
+		player.transform.position = new Vector3 (14, -1.2f, 0);
+		return Harness.Find ("FallingPlatform");
+	}
+
 	[Fact]
 	public void FallingPlatformFallsThenVanishes ()
 	{
-		PlayerScript player = Settled ();
-		GameObject falling = Harness.Find ("FallingPlatform");
-		player.Stick (false);
-		player.transform.position = new Vector3 (14, -1.2f, 0);
+		GameObject falling = LandOnFallingPlatform ();
 		Harness.Run (0.3f);
 		Assert.True (falling.rigidbody2D.isKinematic);
-		Hold (player, 0, 0);
+		Hold (Harness.Player, 0, 0);
 		Harness.Run (0.6f);
 		Assert.False (falling.rigidbody2D.isKinematic);
 		Assert.True (falling.transform.position.y < -2.1f);
@@ -246,10 +252,7 @@ public class LevelPlayTests
 	[Fact]
 	public void FallingPlatformTimersStopInReplay ()
 	{
-		PlayerScript player = Settled ();
-		GameObject falling = Harness.Find ("FallingPlatform");
-		player.Stick (false);
-		player.transform.position = new Vector3 (14, -1.2f, 0);
+		GameObject falling = LandOnFallingPlatform ();
 		Harness.Run (0.1f);
 		Camera.main.GetComponent<LevelManager> ().IsInReplay = true;
 		Harness.Run (1f);
