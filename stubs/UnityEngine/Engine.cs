@@ -143,13 +143,17 @@ namespace UnityEngine
 				handler.OnPointerClick (new PointerEventData ());
 		}
 
+		/// <summary>The objects active in the hierarchy now; destroyed ones have left the list.</summary>
+		internal static List<GameObject> ActiveObjects ()
+		{
+			return objects.FindAll (go => go.activeInHierarchy);
+		}
+
 		static List<Component> Behaviours ()
 		{
 			var list = new List<Component> ();
-			foreach (GameObject go in objects.ToArray ()) {
-				if (go.activeInHierarchy && !go.destroyed)
-					list.AddRange (go.components.FindAll (c => c is MonoBehaviour));
-			}
+			foreach (GameObject go in ActiveObjects ())
+				list.AddRange (go.components.FindAll (c => c is MonoBehaviour));
 			return list;
 		}
 
@@ -236,9 +240,9 @@ namespace UnityEngine
 			Camera cam = Camera.main;
 			if (cam == null)
 				return;
-			foreach (GameObject go in objects.ToArray ()) {
+			foreach (GameObject go in ActiveObjects ()) {
 				Renderer r = go.renderer;
-				if (r == null || !go.activeInHierarchy)
+				if (r == null)
 					continue;
 				bool now = r.enabled && cam.Sees (r.bounds);
 				if (now != visible.Contains (r)) {

@@ -125,10 +125,8 @@ namespace UnityEngine
 		public static T[] FindObjectsOfType<T> () where T : Component
 		{
 			var list = new List<T> ();
-			foreach (GameObject go in Engine.objects) {
-				if (go.activeInHierarchy && !go.destroyed)
-					list.AddRange (go.GetComponents<T> ());
-			}
+			foreach (GameObject go in Engine.ActiveObjects ())
+				list.AddRange (go.GetComponents<T> ());
 			return list.ToArray ();
 		}
 
@@ -212,16 +210,12 @@ namespace UnityEngine
 		/// <summary>The first active object of that name.</summary>
 		public static GameObject Find (string name)
 		{
-			foreach (GameObject go in Engine.objects) {
-				if (go.name == name && !go.destroyed && go.activeInHierarchy)
-					return go;
-			}
-			return null;
+			return Engine.ActiveObjects ().Find (go => go.name == name);
 		}
 
 		public static GameObject[] FindGameObjectsWithTag (string tag)
 		{
-			return Engine.objects.FindAll (go => go.tag == tag && !go.destroyed && go.activeInHierarchy).ToArray ();
+			return Engine.ActiveObjects ().FindAll (go => go.tag == tag).ToArray ();
 		}
 	}
 
@@ -312,8 +306,13 @@ namespace UnityEngine
 		public Vector3 InverseTransformPoint (Vector3 p)
 		{
 			Vector3 d = Quaternion.Inverse (rotation) * (p - position);
-			Vector3 s = lossyScale;
-			return new Vector3 (s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
+			return Divide (d, lossyScale);
+		}
+
+		/// <summary>Divides each component, giving 0 where the divisor is 0.</summary>
+		static Vector3 Divide (Vector3 a, Vector3 b)
+		{
+			return new Vector3 (b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
 		}
 
 		public Transform parent {
@@ -335,8 +334,7 @@ namespace UnityEngine
 			if (worldPositionStays) {
 				position = pos;
 				rotation = rot;
-				Vector3 ps = parent == null ? Vector3.one : parent.lossyScale;
-				localScl = new Vector3 (ps.x == 0 ? 0 : scale.x / ps.x, ps.y == 0 ? 0 : scale.y / ps.y, ps.z == 0 ? 0 : scale.z / ps.z);
+				localScl = Divide (scale, parent == null ? Vector3.one : parent.lossyScale);
 			}
 		}
 

@@ -125,9 +125,7 @@ namespace UnityEngine
 			var bodies = new List<Rigidbody2D> ();
 			var joints = new List<HingeJoint2D> ();
 			var colliders = new List<Collider2D> ();
-			foreach (GameObject go in Engine.objects.ToArray ()) {
-				if (!go.activeInHierarchy || go.destroyed)
-					continue;
+			foreach (GameObject go in Engine.ActiveObjects ()) {
 				bodies.AddRange (go.GetComponents<Rigidbody2D> ());
 				joints.AddRange (go.GetComponents<HingeJoint2D> ());
 				foreach (Collider2D c in go.GetComponents<Collider2D> ()) {
