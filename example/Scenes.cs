@@ -283,13 +283,13 @@ public static class Scenes
 		magniteCall.MaxDistanceToGloat = 0.1f;
 
 		// A platform that moves while the player sticks to it
-		GameObject platform = Make ("Platform", 8, 0, m);
+		GameObject platform = Make ("Platform", 11, 0, m);
 		Body (platform, 0);
 		FollowPath platformPath = platform.AddComponent<FollowPath> ();
-		platformPath.Path = Path ("PlatformPath", m, new Vector2 (8, 0), new Vector2 (12, 0));
+		platformPath.Path = Path ("PlatformPath", m, new Vector2 (11, 0), new Vector2 (15, 0));
 		platformPath.Speed = 1;
 		MovinPlatform movinPlatform = platform.AddComponent<MovinPlatform> ();
-		Stick stick = Block ("PlatformTop", 8, 0, 3, 0.5f, platform.transform, WallTag).AddComponent<Stick> ();
+		Stick stick = Block ("PlatformTop", 11, 0, 3, 0.5f, platform.transform, WallTag).AddComponent<Stick> ();
 		stick.platform = movinPlatform;
 		stick.MoveOnPlayerStick = true;
 
@@ -301,7 +301,7 @@ public static class Scenes
 		sawPath.Path = Path ("SawPath", m, new Vector2 (16, 3), new Vector2 (20, 3), new Vector2 (20, 6));
 		sawPath.Speed = 2;
 
-		Block ("Picket", 7, -2.5f, 2, 1, m, null, true).AddComponent<Picket> ().killPlayer = Clip ("PicketKill");
+		Block ("Picket", 8, -2.5f, 4, 1, m, null, true).AddComponent<Picket> ().killPlayer = Clip ("PicketKill");
 		Block ("Enemy", 24, 2, 1, 1, m).AddComponent<EnemyScript> ();
 
 		GameObject falling = Block ("FallingPlatform", 14, -2, 3, 0.5f, m, WallTag);
@@ -386,13 +386,15 @@ public static class Scenes
 	{
 		TutorialManager tutorial = Make ("Tutorial", 0, 0, m).AddComponent<TutorialManager> ();
 		tutorial.player = player;
-		tutorial.StepToEnabledPlayer = 2;
-		JumpPoint first = Make ("JumpPoint1", 2, 2, m).AddComponent<JumpPoint> ();
-		DisableObjectJumpPoint second = Make ("JumpPoint2", -2, 2, m).AddComponent<DisableObjectJumpPoint> ();
-		second.objecToDisable = Sprite ("TutorialArrow", -2, 3, 1, 1, m);
-		tutorial.jumpPoints = new JumpPoint[] { first, second };
+		tutorial.StepToEnabledPlayer = 3;
+		// Along the floor to WallLeft, up the wall through the Freezer, and back down
+		JumpPoint first = Make ("JumpPoint1", -3, 0, m).AddComponent<JumpPoint> ();
+		DisableObjectJumpPoint second = Make ("JumpPoint2", -5.5f, 4, m).AddComponent<DisableObjectJumpPoint> ();
+		second.objecToDisable = Sprite ("TutorialArrow", -5.5f, 5, 1, 1, m);
+		JumpPoint third = Make ("JumpPoint3", -5.5f, 0, m).AddComponent<JumpPoint> ();
+		tutorial.jumpPoints = new JumpPoint[] { first, second, third };
 
-		Freezer freezer = Block ("Freezer", 0, 6, 4, 1, m, null, true).AddComponent<Freezer> ();
+		Freezer freezer = Block ("Freezer", -5.5f, 2.5f, 2, 1, m, null, true).AddComponent<Freezer> ();
 		freezer.ObjectToShow = Sprite ("FreezeMessage", 0, 5, 1, 1, m);
 
 		EnableObject enable = Block ("EnableTrigger", -5, 5, 1, 1, m, null, true).AddComponent<EnableObject> ();

@@ -138,7 +138,7 @@ public class PlayerMoveStrategy : IMoveStrategy
         {
             CollisionState collisionState = collisionsMgr.GetCollisionState(collision);
             if (collisionState != null &&
-                collisionState.state != ECollisionState.COLLISION_EXIT)
+                collisionState.state != ECollisionState.NOTHING)
             {
                 ETouchType curCollisionTouch = GetWallType(collisionState.collision.contacts[0].normal);
                 ETouchType newCollisionTouch = GetWallType(collision.contacts[0].normal);

@@ -119,6 +119,10 @@ public class PlayerScript : MonoBehaviour, IResetable, IFixedUpdatable {
 		MoveStrategy.MaxForce = maxForce;
 	}
 	
+	private void Awake () {
+		defaultGravity = rigidbody2D.gravityScale;
+	}
+
 	private void Start () {
 		AdmobLocationChange.IsAdmobVisible = true;
 		levelManager = Camera.main.GetComponent<LevelManager> ();
@@ -151,8 +155,6 @@ public class PlayerScript : MonoBehaviour, IResetable, IFixedUpdatable {
 		if (PlayerStrategy == null) {
 			PlayerStrategy = new PlayerStrategy(this);
 		}
-
-		defaultGravity = rigidbody2D.gravityScale;
 
 		smileAnimationLoop = new BoolLoopedAnimation (playerAnimator, "Smiling");
 		blinkAnimationLoop = new TriggerLoopedAnimation (playerAnimator, "Blink");

@@ -45,8 +45,8 @@ public class LevelEndTests
 
 	static void DieOnPicket ()
 	{
-		Harness.Fling (600, 240);
-		Harness.Run (1.5f);
+		Harness.Fling (460, 240);
+		Harness.Run (3.5f);
 		Assert.Equal (1, Camera.main.GetComponent<LevelManager> ().DeathCount);
 	}
 
@@ -106,6 +106,7 @@ public class LevelEndTests
 	{
 		Start ("Level2");
 		DieOnPicket ();
+		Harness.Run (2f);
 		Finish ();
 		PlayerRecordRunner runner = Camera.main.GetComponent<PlayerRecordRunner> ();
 		int finished = 0;
@@ -113,16 +114,29 @@ public class LevelEndTests
 		Engine.Frame ();
 		Assert.Equal (2, Ghosts);
 
-		var counts = new List<int> ();
-		for (int i = 0; i < 400 && finished == 0; i++) {
+		// Round after round, the dead run's ghost ends first and the winning one takes the same path
+		// to the button, the camera following it
+		var paths = new List<List<Vector2>> ();
+		for (int round = 1; round <= 2; round++) {
+			var counts = new List<int> ();
+			var path = new List<Vector2> ();
+			Vector2 cam = Vector2.zero;
+			for (int i = 0; i < 400 && finished < round; i++) {
+				path.Add (UnityEngine.Object.FindObjectsOfType<PlayerScript> ().First (p => p.PlayerStrategy is MainPlayerReplayStrategy).transform.position);
+				cam = Camera.main.transform.position;
+				Engine.Frame ();
+				counts.Add (Ghosts);
+			}
+			paths.Add (path);
+			Assert.Equal (round, finished);
+			Assert.True (Vector2.Distance (path.Last (), new Vector2 (-3, 3.5f)) < 1.8f);
+			Assert.True (Vector2.Distance (cam, path.Last ()) < 2f);
+			Assert.Equal ("00:00:00.000", Harness.Find ("TimeCanvasInfo").GetComponent<Text> ().text);
+			Assert.Contains (1, counts);
 			Engine.Frame ();
-			counts.Add (Ghosts);
+			Assert.Equal (2, Ghosts);
 		}
-		Assert.Equal (1, finished);
-		Assert.Equal ("00:00:00.000", Harness.Find ("TimeCanvasInfo").GetComponent<Text> ().text);
-		Assert.Contains (1, counts);
-		Engine.Frame ();
-		Assert.Equal (2, Ghosts);
+		Assert.Equal (paths [0], paths [1]);
 		Assert.Empty (Engine.Errors);
 	}
 

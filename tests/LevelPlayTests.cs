@@ -37,7 +37,15 @@ public class LevelPlayTests
 		Vector2 force = Vector2.zero;
 		player.onPlayerStartedMove += (p, f) => force = f;
 
+		// A tap with no aim unsticks the ball, which stays on Floor
 		Vector3 at = Harness.Screen (player.transform.position);
+		Device.Press (at.x, at.y);
+		Device.Release ();
+		Harness.Run (1.5f);
+		Assert.False (player.IsSticked);
+		Assert.Equal (0, Camera.main.GetComponent<LevelManager> ().DeathCount);
+		Assert.True (player.transform.position.magnitude < 0.05f);
+
 		Device.Press (at.x, at.y);
 		Device.Drag (500, 340);
 		LineRenderer line = player.GetComponent<LineRenderer> ();
@@ -82,16 +90,25 @@ public class LevelPlayTests
 		Assert.Equal (Vector2.zero, player.rigidbody2D.velocity);
 		Assert.True (Harness.Logged ("Player plays Snap once"));
 
+		// Floor's side after its top
+		player.Stick (false);
+		player.transform.position = new Vector3 (6.6f, -1, 0);
+		Harness.Run (0.04f);
+		player.rigidbody2D.velocity = new Vector2 (-2, 0);
+		Harness.Run (0.1f);
+		Assert.True (player.IsSticked);
+		Assert.Equal (2, Debug.Lines.Count (l => l.Contains ("Player plays Snap once")));
+
 		int finished = 0;
 		player.onPlayerFinishedMove += p => finished++;
 		GameObject platform = Harness.Find ("Platform");
 		player.Stick (false);
-		player.transform.position = new Vector3 (8, 0.8f, 0);
+		player.transform.position = new Vector3 (11, 0.8f, 0);
 		Harness.Run (0.5f);
 		Assert.NotNull (platform.GetComponent<HingeJoint2D> ());
 		Assert.Equal (1, finished);
 		Harness.Run (1f);
-		Assert.True (platform.transform.position.x > 8.5f);
+		Assert.True (platform.transform.position.x > 11.5f);
 		Assert.Equal (platform.transform.position.x, player.transform.position.x, 1);
 
 		Assert.True (Harness.Fling (400, 400));
@@ -131,11 +148,11 @@ public class LevelPlayTests
 		Assert.Equal (2, level.DeathCount);
 	}
 
-	static void DiesOn (string hazard, string clip, float clipLength)
+	static void DiesOn (string hazard, string clip, float clipLength, Vector3 offset)
 	{
 		PlayerScript player = Settled ();
 		LevelManager level = Camera.main.GetComponent<LevelManager> ();
-		player.transform.position = Harness.Find (hazard).transform.position;
+		player.transform.position = Harness.Find (hazard).transform.position + offset;
 		Engine.Frame ();
 		Assert.True (Harness.Logged (clip));
 		Assert.Equal (0, level.DeathCount);
@@ -143,13 +160,17 @@ public class LevelPlayTests
 		Harness.Run (clipLength + 0.04f);
 		Assert.Equal (1, level.DeathCount);
 		Assert.True (player.transform.position.magnitude < 0.05f);
+		// Put back on Floor, the ball stays there
+		Harness.Run (1f);
+		Assert.True (player.transform.position.magnitude < 0.05f);
 	}
 
 	[Fact]
-	public void SawKillsAfterItsClipWithTheScreenFading () { DiesOn ("SawMoving", "SawMoving plays SawKill", 0.5f); }
+	public void SawKillsAfterItsClipWithTheScreenFading () { DiesOn ("SawMoving", "SawMoving plays SawKill", 0.5f, Vector3.zero); }
 
+	/// <summary>The ball dies by Floor's side, still touching it.</summary>
 	[Fact]
-	public void PicketKillsAfterItsClip () { DiesOn ("Picket", "Player plays PicketKill", 0.4f); }
+	public void PicketKillsAfterItsClip () { DiesOn ("Picket", "Player plays PicketKill", 0.4f, new Vector3 (-1.6f, 0.8f, 0)); }
 
 	[Fact]
 	public void EnemyKillsOnContact ()
@@ -283,19 +304,20 @@ public class LevelPlayTests
 		Assert.False (Harness.Fling (500, 400));
 
 		Harness.Click ("JumpPoint1");
-		Assert.True (player.rigidbody2D.velocity.x > 0);
-		Harness.Run (0.1f);
+		Assert.True (player.rigidbody2D.velocity.x < 0);
+		Harness.Run (1f);
 		Harness.Click ("JumpPoint2");
 		Assert.Null (GameObject.Find ("TutorialArrow"));
 		Assert.Null (GameObject.Find ("JumpPoint2"));
-		Harness.Run (1f);
-		Assert.True (Harness.Fling (500, 400));
-
-		player.transform.position = new Vector3 (0, 6, 0);
-		Harness.Run (0.04f);
+		// The jump up the wall enters the Freezer, which pauses until the next point's click
+		Harness.Run (0.3f);
 		Assert.Equal (0f, Time.timeScale);
 		Assert.NotNull (GameObject.Find ("FreezeMessage"));
-		Time.timeScale = 1;
+		Assert.False (Harness.Fling (500, 400));
+		Harness.Click ("JumpPoint3");
+		Assert.Equal (1f, Time.timeScale);
+		Harness.Run (1f);
+		Assert.True (Harness.Fling (500, 400));
 
 		player.Stick (true);
 		player.transform.position = new Vector3 (-5, 5, 0);

@@ -1,8 +1,9 @@
 /*
  * Stand-in for Unity's player loop, for the host (example/ and tests) to drive: scene builders
- * registered by name, prefabs registered by resource path, and Frame(), one frame of a fixed
- * 0.02 s: pending Awake/Start, FixedUpdate, the physics step, Update, due Invokes, LateUpdate,
- * visibility messages, then destroys and a pending scene load. Not part of Unity's API.
+ * registered by name, prefabs registered by resource path, Awake for a clone inside Instantiate,
+ * and Frame(), one frame of a fixed 0.02 s: pending Awake/Start, FixedUpdate, the physics step,
+ * Update, due Invokes, LateUpdate, visibility messages, then destroys and a pending scene load.
+ * Not part of Unity's API.
  */
 using System;
 using System.Collections.Generic;
@@ -103,12 +104,7 @@ namespace UnityEngine
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 
-			foreach (Component c in Behaviours ()) {
-				if (!c.awoken && Alive (c)) {
-					c.awoken = true;
-					Call (c, "Awake");
-				}
-			}
+			Awake (Behaviours ());
 			foreach (Component c in Behaviours ()) {
 				if (!c.started && Alive (c) && ((Behaviour)c).enabled) {
 					c.started = true;
@@ -127,6 +123,18 @@ namespace UnityEngine
 			Input.EndFrame ();
 			if (pendingScene >= 0)
 				Load (pendingScene);
+		}
+
+		/// <summary>Sends Awake to the behaviours, active ones, that haven't had it yet.</summary>
+		internal static void Awake (IEnumerable<Object> objects)
+		{
+			foreach (Object o in objects) {
+				Component c = o as Component;
+				if (o is MonoBehaviour && !c.awoken && Alive (c)) {
+					c.awoken = true;
+					Call (c, "Awake");
+				}
+			}
 		}
 
 		/// <summary>Runs frames for the given seconds.</summary>

@@ -54,6 +54,8 @@ namespace UnityEngine
 				if (!(pair.Key is Transform))
 					CopyFields (pair.Key as Component, pair.Value as Component, map);
 			}
+			// As in Unity, the clone's behaviours are awoken inside Instantiate; Start comes later.
+			Engine.Awake (map.Values);
 			return component != null ? map [component] : clone;
 		}
 

@@ -1,8 +1,10 @@
 /*
  * Stand-in for Unity's 2D physics: bodies move by velocity, gravity and angular velocity; box
  * colliders report when they start or stop overlapping (collision or trigger messages, with one
- * contact along the axis of least overlap); a hinge carries its connected body. Nothing is
- * resolved: bodies don't bounce or push.
+ * contact along the axis of least overlap); a hinge carries its connected body. As in Unity, a
+ * body rests on what it touches: it doesn't move further into a non-trigger collider that it
+ * overlaps than that collider's body moves away. Nothing more is resolved: bodies don't bounce
+ * or push.
  */
 using System;
 using System.Collections.Generic;
@@ -57,11 +59,19 @@ namespace UnityEngine
 			sleeping = true;
 		}
 
-		internal void Step (float dt)
+		internal bool Moves { get { return simulated && !isKinematic && !sleeping; } }
+
+		internal void Accelerate (float dt)
 		{
-			if (!simulated || isKinematic || sleeping)
+			if (Moves)
+				v += Physics2D.gravity * gravityScale * dt;
+		}
+
+		internal void Step (float dt, List<Collider2D> colliders)
+		{
+			if (!Moves)
 				return;
-			v += Physics2D.gravity * gravityScale * dt;
+			v = Physics2D.Rest (this, v, colliders);
 			position += v * dt;
 			if (!fixedAngle && angularVelocity != 0)
 				rotation += angularVelocity * dt;
@@ -135,12 +145,49 @@ namespace UnityEngine
 				}
 			}
 			foreach (Rigidbody2D body in bodies)
-				body.Step (dt);
+				body.Accelerate (dt);
+			foreach (Rigidbody2D body in bodies)
+				body.Step (dt, colliders);
 			foreach (HingeJoint2D joint in joints) {
 				if (joint.connectedBody != null && joint.enabled)
 					joint.connectedBody.position = joint.transform.TransformPoint (joint.anchor);
 			}
 			Detect (colliders);
+		}
+
+		/// <summary>Whether two boxes overlap; the normal toward the first lies along the axis of least overlap.</summary>
+		static bool Overlap (Bounds ba, Bounds bb, out Vector2 normal)
+		{
+			float ox = Math.Min (ba.max.x, bb.max.x) - Math.Max (ba.min.x, bb.min.x);
+			float oy = Math.Min (ba.max.y, bb.max.y) - Math.Max (ba.min.y, bb.min.y);
+			normal = ox < oy
+				? new Vector2 (ba.center.x >= bb.center.x ? 1 : -1, 0)
+				: new Vector2 (0, ba.center.y >= bb.center.y ? 1 : -1);
+			return ox > 0 && oy > 0;
+		}
+
+		/// <summary>
+		/// The body's velocity, less its part along the normal into each non-trigger collider that one
+		/// of its own overlaps, beyond the speed at which that collider's body moves away.
+		/// </summary>
+		internal static Vector2 Rest (Rigidbody2D body, Vector2 v, List<Collider2D> colliders)
+		{
+			foreach (Collider2D own in colliders) {
+				if (own.isTrigger || own.attachedRigidbody != body)
+					continue;
+				foreach (Collider2D other in colliders) {
+					Rigidbody2D otherBody = other.attachedRigidbody;
+					Vector2 normal;
+					if (other.isTrigger || otherBody == body || !Overlap (own.bounds, other.bounds, out normal))
+						continue;
+					Vector2 away = otherBody != null && otherBody.Moves ? otherBody.velocity : Vector2.zero;
+					float into = v.x * normal.x + v.y * normal.y;
+					float least = Math.Min (0, away.x * normal.x + away.y * normal.y);
+					if (into < least)
+						v += normal * (least - into);
+				}
+			}
+			return v;
 		}
 
 		static void Detect (List<Collider2D> colliders)
@@ -151,14 +198,9 @@ namespace UnityEngine
 					Collider2D a = colliders [i], b = colliders [j];
 					if (a.gameObject == b.gameObject || (a.attachedRigidbody == null && b.attachedRigidbody == null))
 						continue;
-					Bounds ba = a.bounds, bb = b.bounds;
-					float ox = Math.Min (ba.max.x, bb.max.x) - Math.Max (ba.min.x, bb.min.x);
-					float oy = Math.Min (ba.max.y, bb.max.y) - Math.Max (ba.min.y, bb.min.y);
-					if (ox <= 0 || oy <= 0)
+					Vector2 normal;
+					if (!Overlap (a.bounds, b.bounds, out normal))
 						continue;
-					Vector2 normal = ox < oy
-						? new Vector2 (ba.center.x >= bb.center.x ? 1 : -1, 0)
-						: new Vector2 (0, ba.center.y >= bb.center.y ? 1 : -1);
 					now [new KeyValuePair<Collider2D, Collider2D> (a, b)] = normal;
 				}
 			}
