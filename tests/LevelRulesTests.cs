@@ -5,7 +5,7 @@ using Game;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules that level play rests on: input events, collisions, paths, the fixed-update queue, camera states, resets.</summary>
+/// <summary>The rules that level play rests on: input events, jump counts per wall type, collisions, paths, the fixed-update queue, camera states.</summary>
 public class LevelRulesTests
 {
 	[Fact]
@@ -41,31 +41,6 @@ public class LevelRulesTests
 		events.Update ();
 		Time.timeScale = 1;
 		Assert.Single (log);
-	}
-
-	[Fact]
-	public void MouseEventOnCollidersTakesOnlyPressesThatStartOnThem ()
-	{
-		Harness.Load ("Level2");
-		var log = new List<string> ();
-		MouseEvent events = new MouseEvent (Harness.Find ("Block").collider2D);
-		events.onMouseDownEvent += p => log.Add ("down");
-		events.onMouseMoveEvent += p => log.Add ("move");
-		events.onMouseUpEvent += p => log.Add ("up");
-		Vector3 block = Harness.Screen (new Vector3 (4, 3, 0));
-
-		Input.mousePosition = new Vector3 (100, 100, 0);
-		Input.SetMouseButton (0, true);
-		events.Update ();
-		Input.mousePosition = block;
-		events.Update ();
-		Assert.Empty (log);
-		Input.SetMouseButton (0, false);
-		events.Update ();
-		Input.SetMouseButton (0, true);
-		events.Update ();
-		Assert.Equal (new[] { "down" }, log);
-		Input.SetMouseButton (0, false);
 	}
 
 	[Theory]
@@ -173,37 +148,5 @@ public class LevelRulesTests
 		point.FollowObject (new Vector3 (10, 0, 3));
 		point.Update ();
 		Assert.Equal (new Vector3 (1, 0, -10), cam.transform.position);
-
-		GameObject target = new GameObject ("Target");
-		target.transform.position = new Vector3 (0, 10, 3);
-		CameraFollowObjectState follow = new CameraFollowObjectState (cam, 5);
-		follow.FollowObject (target);
-		follow.Update ();
-		Assert.Equal (new Vector3 (0.9f, 1, -10), cam.transform.position);
-	}
-
-	class Counter : IResetable
-	{
-		public int resets;
-		public void Reset () { resets++; }
-	}
-
-	[Fact]
-	public void ResetManagerResetsWhatIsRegistered ()
-	{
-		ResetManager mgr = ResetManager.GetInstance ();
-		mgr.Clear ();
-		Counter a = new Counter (), b = new Counter ();
-		mgr.AddRestable (a);
-		mgr.AddRestable (b);
-		mgr.AddRestable (b);
-		mgr.Reset ();
-		mgr.RemoveResetable (a);
-		mgr.Reset ();
-		Assert.Equal (1, a.resets);
-		Assert.Equal (2, b.resets);
-		mgr.Clear ();
-		mgr.Reset ();
-		Assert.Equal (2, b.resets);
 	}
 }

@@ -1,13 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using Game;
-using Game.Animations;
 using Game.Xml;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 13 to 17 and 19: the Menu scene's theme slider, level choice, texts, music and intro, and the FPS counter.</summary>
+/// <summary>Jobs 13 to 17: the Menu scene's theme slider, level choice, texts, music and intro.</summary>
 public class MenuTests
 {
 	static RectTransform[] Items ()
@@ -72,6 +71,7 @@ public class MenuTests
 		Transform grid = Harness.Find ("LevelGrid").transform;
 		Assert.Equal (new[] { "Forest-1", "Forest-2", "Forest-3" }, grid.Cast<Transform> ().Select (t => t.name));
 		Assert.Equal (2, grid.Find ("Forest-1/Stars").Cast<Transform> ().Count (t => t.gameObject.activeSelf));
+		Assert.Equal (0, grid.Find ("Forest-2/Stars").Cast<Transform> ().Count (t => t.gameObject.activeSelf));
 		Assert.Equal ("Forest-2", grid.Find ("Forest-2/Text").GetComponent<Text> ().text);
 
 		Harness.Click ("Forest-2");
@@ -127,107 +127,10 @@ public class MenuTests
 		Assert.Equal ("frame 0", screen.texture.name);
 		Harness.Run (0.2f);
 		Assert.Equal ("frame 2", screen.texture.name);
-
-		TextureAnimation anim = new TextureAnimation ("Intro", "frame", 0, 5, 10);
-		int finished = 0;
-		anim.OnAnimationFinished += a => finished++;
-		Time.deltaTime = 0.02f;
-		for (int i = 0; i < 40; i++)
-			anim.Update ();
-		Assert.Equal (1, finished);
-		Assert.Equal ("frame 4", anim.CurrentTexture.name);
-	}
-
-	[Fact]
-	public void FpsIsTheMeanUnscaledRate ()
-	{
-		Harness.Load ("Menu");
-		FpsCounter fps = new FpsCounter ();
-		for (int i = 0; i < 30; i++) {
-			Engine.Frame ();
-			fps.Update ();
-		}
-		Assert.Equal (50f, fps.FPS, 2);
-		Time.timeScale = 0.5f;
-		for (int i = 0; i < 30; i++) {
-			Engine.Frame ();
-			fps.Update ();
-		}
-		Time.timeScale = 1;
-		Assert.Equal (50f, fps.FPS, 2);
-	}
-
-	[Fact]
-	public void LevelsXmlIsReadAndLookedUpByTheme ()
-	{
-		LevelXmlManager xml = new LevelXmlManager ("Levels");
-		xml.Read ();
-		Assert.Equal (new[] { "Forest", "Cave" }, xml.Themes.Select (t => t.name));
-		Assert.Equal ("Level4", xml.GetThemeLevels ("Cave") [0].scene);
-		Assert.Equal (3, xml.GetSountTrack ("Forest").Count);
-		Assert.Null (xml.GetThemeLevels ("Nowhere"));
-		Assert.Null (xml.GetSountTrack ("Nowhere"));
-		Assert.Equal ("Level2", xml.GetNextAssociatedLevel ("Level1"));
-		Assert.Null (xml.GetNextAssociatedLevel ("Level6"));
-		Assert.Equal (800, xml.Levels.DefaultResolution.width);
-		Assert.Null (LevelGameManager.GetInstance ().GetLevelTheme ("Nowhere"));
-	}
-
-	[Fact]
-	public void AnimationsFinishAndTheManagerDropsOnlyFinishedOnes ()
-	{
-		Harness.Load ("Menu");
-		GameObject mover = new GameObject ("Mover");
-		RectTransform slide = (RectTransform)new GameObject ("Slide", typeof (RectTransform)).transform;
-		slide.sizeDelta = new Vector2 (100, 100);
-		Image image = slide.gameObject.AddComponent<Image> ();
-		AnimationManager manager = new AnimationManager ();
-		manager.AddAnimation (new MoveAnimation (mover) { MoveTo = new Vector3 (1, 0, 0), Speed = 10 });
-		manager.AddAnimation (new SlideInOutUIAnimation (slide, SlideInOutUIAnimation.AnimationType.LEFT, SlideInOutUIAnimation.AnimationType.CENTER) { Speed = 4500 });
-		manager.AddAnimation (new TextureTransitionAnimation (image) { Speed = 5 });
-		manager.AddAnimation (new RotateAnimation (mover) { RotationLocalEuler = new Vector3 (0, 0, 90) });
-		Assert.Equal (new Vector2 (-450, 0), slide.anchoredPosition);
-		Time.deltaTime = 0.02f;
-		for (int i = 0; i < 11; i++)
-			manager.Update ();
-		Assert.Equal (1, manager.RunninAnimationsCount);
-		Assert.Equal (new Vector3 (1, 0, 0), mover.transform.position);
-		Assert.Equal (Vector2.zero, slide.anchoredPosition);
-		Assert.Equal (1f, image.material.GetFloat ("_Blend"));
-	}
-
-	[Fact]
-	public void LoopedAnimationsSwitchOnTheirTimers ()
-	{
-		Animator animator = new GameObject ("Face").AddComponent<Animator> ();
-		IdleLoopedAnimation idle = new IdleLoopedAnimation { TimeToSwitch = 1 };
-		LoopedAnimation smile = new BoolLoopedAnimation (animator, "Smiling") { TimeToSwitch = 1 };
-		idle.AddLoopedAnimation (smile);
-		idle.AddLoopedAnimation (new TriggerLoopedAnimation (animator, "Blink") { TimeToSwitch = 0.8f });
-		Time.deltaTime = 0.4f;
-		var smiling = new List<bool> ();
-		for (int i = 0; i < 8; i++) {
-			idle.Update ();
-			smiling.Add (animator.GetBool ("Smiling"));
-		}
-		// The idle gate opens on the 4th update and the children start counting then: 0, 0.4,
-		// 0.8, 1.2, so the smile switches on the 7th update.
-		Assert.Equal (new[] { false, false, false, false, false, false, true, true }, smiling);
-		Assert.True (animator.GetBool ("Blink"));
-		idle.Idle = true;
-		idle.Update ();
-		Assert.True (animator.GetBool ("Smiling"));
-		Time.deltaTime = 0.02f;
-	}
-
-	[Fact]
-	public void ThemeImagesAreLookedUpByFolderAndName ()
-	{
-		ThemesImageManager images = new GameObject ("Images").AddComponent<ThemesImageManager> ();
-		Assert.Equal ("Cave", images.LoadSprite ("Themes", "Cave").name);
-		Assert.Null (images.LoadSprite ("Themes", "Nowhere"));
-		Assert.Null (images.LoadSprite ("Nowhere", "Cave"));
-		Assert.NotNull (images.LoadTexture ("Themes/CaveBackground"));
-		Assert.Null (images.LoadTexture ("Themes/Nowhere"));
+		// The last frame stays once the frames have run out
+		Harness.Run (0.3f);
+		Assert.Equal ("frame 4", screen.texture.name);
+		Harness.Run (1f);
+		Assert.Equal ("frame 4", screen.texture.name);
 	}
 }

@@ -156,7 +156,9 @@ namespace Game
 
         public int GetStarsForScene(string scene, int maxStars)
         {
-            return GetStarsForScene(scene, Saves.GetLevelTime(scene), maxStars);
+            // A level with no time yet (Saves gives -1) has no stars.
+            float time = Saves.GetLevelTime(scene);
+            return time > -1 ? GetStarsForScene(scene, time, maxStars) : 0;
         }
 
         public static LevelGameManager GetInstance()

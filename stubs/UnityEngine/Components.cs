@@ -143,7 +143,7 @@ namespace UnityEngine
 	/// </summary>
 	public class Animator : Behaviour
 	{
-		Dictionary<string, bool> bools = new Dictionary<string, bool> ();
+		internal readonly Dictionary<string, bool> bools = new Dictionary<string, bool> ();
 		List<KeyValuePair<string, KeyValuePair<string, float>>> events = new List<KeyValuePair<string, KeyValuePair<string, float>>> ();
 
 		public bool GetBool (string name) { bool v; return bools.TryGetValue (name, out v) && v; }

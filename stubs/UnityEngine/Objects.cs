@@ -145,8 +145,6 @@ namespace UnityEngine
 		bool active = true;
 		public string tag = "Untagged";
 
-		public GameObject () : this ("New Game Object") { }
-
 		public GameObject (string name, params Type[] components)
 		{
 			this.name = name;
@@ -234,10 +232,7 @@ namespace UnityEngine
 			set { owner.name = value; }
 		}
 
-		public string tag {
-			get { return owner.tag; }
-			set { owner.tag = value; }
-		}
+		public string tag { get { return owner.tag; } }
 
 		public T GetComponent<T> () where T : class { return owner.GetComponent<T> (); }
 		public T[] GetComponents<T> () where T : class { return owner.GetComponents<T> (); }

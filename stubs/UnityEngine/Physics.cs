@@ -105,13 +105,11 @@ namespace UnityEngine
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = Vector2.one;
-		public Vector2 offset;
 
 		public override Bounds bounds {
 			get {
 				Vector3 s = transform.lossyScale;
-				Vector3 center = transform.TransformPoint (offset);
-				return new Bounds (center, new Vector3 (Math.Abs (size.x * s.x), Math.Abs (size.y * s.y), 0));
+				return new Bounds (transform.position, new Vector3 (Math.Abs (size.x * s.x), Math.Abs (size.y * s.y), 0));
 			}
 		}
 	}
