@@ -116,6 +116,18 @@ public class LevelPlayTests
 		float stoppedAt = platform.transform.position.x;
 		Harness.Run (0.5f);
 		Assert.Equal (stoppedAt, platform.transform.position.x, 3);
+
+		// Stuck to the platform's side, the player rides to the path's end and back
+		player.transform.position = new Vector3 (stoppedAt - 2.1f, 0, 0);
+		player.rigidbody2D.velocity = new Vector2 (2, 0);
+		float farthest = 0;
+		for (int i = 0; i < 20; i++) {
+			Harness.Run (0.25f);
+			farthest = Math.Max (farthest, platform.transform.position.x);
+		}
+		Assert.True (farthest > 14.8f);
+		Assert.True (platform.transform.position.x < 13.5f);
+		Assert.Equal (platform.transform.position.x - 2, player.transform.position.x, 1);
 	}
 
 	[Fact]

@@ -3,8 +3,8 @@
  * colliders report when they start or stop overlapping (collision or trigger messages, with one
  * contact along the axis of least overlap); a hinge carries its connected body. As in Unity, a
  * body rests on what it touches: it doesn't move further into a non-trigger collider that it
- * overlaps than that collider's body moves away. Nothing more is resolved: bodies don't bounce
- * or push.
+ * overlaps than that collider's body moves away, unless a hinge joins the two. Nothing more is
+ * resolved: bodies don't bounce or push.
  */
 using System;
 using System.Collections.Generic;
@@ -67,11 +67,11 @@ namespace UnityEngine
 				v += Physics2D.gravity * gravityScale * dt;
 		}
 
-		internal void Step (float dt, List<Collider2D> colliders)
+		internal void Step (float dt, List<Collider2D> colliders, List<HingeJoint2D> joints)
 		{
 			if (!Moves)
 				return;
-			v = Physics2D.Rest (this, v, colliders);
+			v = Physics2D.Rest (this, v, colliders, joints);
 			position += v * dt;
 			if (!fixedAngle && angularVelocity != 0)
 				rotation += angularVelocity * dt;
@@ -145,7 +145,7 @@ namespace UnityEngine
 			foreach (Rigidbody2D body in bodies)
 				body.Accelerate (dt);
 			foreach (Rigidbody2D body in bodies)
-				body.Step (dt, colliders);
+				body.Step (dt, colliders, joints);
 			foreach (HingeJoint2D joint in joints) {
 				if (joint.connectedBody != null && joint.enabled)
 					joint.connectedBody.position = joint.transform.TransformPoint (joint.anchor);
@@ -166,9 +166,10 @@ namespace UnityEngine
 
 		/// <summary>
 		/// The body's velocity, less its part along the normal into each non-trigger collider that one
-		/// of its own overlaps, beyond the speed at which that collider's body moves away.
+		/// of its own overlaps, beyond the speed at which that collider's body moves away. Bodies that
+		/// an enabled joint joins don't rest against each other.
 		/// </summary>
-		internal static Vector2 Rest (Rigidbody2D body, Vector2 v, List<Collider2D> colliders)
+		internal static Vector2 Rest (Rigidbody2D body, Vector2 v, List<Collider2D> colliders, List<HingeJoint2D> joints)
 		{
 			foreach (Collider2D own in colliders) {
 				if (own.isTrigger || own.attachedRigidbody != body)
@@ -176,7 +177,10 @@ namespace UnityEngine
 				foreach (Collider2D other in colliders) {
 					Rigidbody2D otherBody = other.attachedRigidbody;
 					Vector2 normal;
-					if (other.isTrigger || otherBody == body || !Overlap (own.bounds, other.bounds, out normal))
+					if (other.isTrigger || otherBody == body || !Overlap (own.bounds, other.bounds, out normal)
+						|| otherBody != null && joints.Exists (j => j.enabled
+							&& (j.connectedBody == body && j.GetComponent<Rigidbody2D> () == otherBody
+								|| j.connectedBody == otherBody && j.GetComponent<Rigidbody2D> () == body)))
 						continue;
 					Vector2 away = otherBody != null && otherBody.Moves ? otherBody.velocity : Vector2.zero;
 					float into = v.x * normal.x + v.y * normal.y;
