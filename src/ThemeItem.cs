@@ -20,6 +20,6 @@ public class ThemeItem : MonoBehaviour, IPointerClickHandler {
 
 		mgr.CurrentTheme = LevelTheme.name;
 		LevelGridBuilder.Build (LevelTheme);
-		MenuManager.ShowMenu (SelectLevelMenu.transform.parent.gameObject, SelectLevelMenu.name);
+		SelectLevelMenu.transform.parent.GetComponent<MenuManager> ().ShowMenu (SelectLevelMenu);
 	}
 }
