@@ -377,6 +377,8 @@ public static class Scenes
 		Menu rateMenu = rate.AddComponent<Menu> ();
 		replayMenu.rateMenu = rateMenu;
 		Button ("RateClose", rate.transform, () => rateMenu.IsOpen = false);
+		Button ("Rate", rate.transform, () => { Saves.SetRated (true); rateMenu.IsOpen = false; });
+		Button ("RateNever", rate.transform, () => { Saves.SetDontAskRate (true); rateMenu.IsOpen = false; });
 
 		if (k == 1)
 			Tutorial (m, playerScript, runner, menus);

@@ -179,11 +179,10 @@ public class LevelEndTests
 		Finish ();
 		Harness.Click ("Next");
 		Assert.Equal ("Level5", Application.loadedLevelName);
-		Harness.Click ("RateClose");
+		Harness.Click ("Rate");
 		Assert.Equal ("Level6", Application.loadedLevelName);
 
 		Harness.Run (0.5f);
-		Saves.SetRated (true);
 		Finish ();
 		Harness.Click ("Next");
 		Assert.Null (GameObject.Find ("RateMenu"));
@@ -250,13 +249,18 @@ public class LevelEndTests
 	[Fact]
 	public void TheRateMenuIsAskedForUntilRatedOrDeclined ()
 	{
-		PlayerPrefs.DeleteAll ();
-		Assert.True (Saves.ShouldAskForRate ());
-		Saves.SetDontAskRate (true);
-		Assert.False (Saves.ShouldAskForRate ());
-		Saves.SetDontAskRate (false);
-		Saves.SetRated (true);
-		Assert.False (Saves.ShouldAskForRate ());
+		Start ("Level6");
+		foreach (string answer in new[] { "RateClose", "RateNever" }) {
+			Finish ();
+			Harness.Click ("Next");
+			Harness.Click (answer);
+			Engine.LoadScene ("Level6");
+			Engine.Frame ();
+			Harness.Run (0.5f);
+		}
+		Finish ();
+		Harness.Click ("Next");
+		Assert.Null (GameObject.Find ("RateMenu"));
 	}
 
 	[Fact]
