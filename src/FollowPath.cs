@@ -32,8 +32,8 @@ public class FollowPath : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Bidirectional paths ping-pong forever, so 3 points give indices 0,1,2,1,0,1. One-way paths
-	/// yield each point once and then end.
+	/// Bidirectional paths ping-pong forever, so 3 points give indices 0,1,2,1,0,1 and 1 point gives
+	/// 0,0,0. One-way paths yield each point once and then end.
 	/// </summary>
 	public virtual IEnumerator<Transform> GetPathEnumerator() {
 		if (Path.Points == null || Path.Points.Length < 1)
@@ -47,7 +47,7 @@ public class FollowPath : MonoBehaviour {
 
 			if (Bidirectional) {
 				if (idx <= 0) {
-					direction = 1;
+					direction = Path.Points.Length > 1 ? 1 : 0;
 				} else if (idx >= Path.Points.Length - 1) {
 					direction = -1;
 				}

@@ -12,7 +12,9 @@ public class Freezer : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		ObjectToShow.SetActive(false);
+		if (ObjectToShow != null) {
+			ObjectToShow.SetActive(false);
+		}
 	}
 	
 	void OnTriggerEnter2D (Collider2D collider)
@@ -29,7 +31,9 @@ public class Freezer : MonoBehaviour {
 	}
 	
 	public void ShowMessage() {
-		ObjectToShow.SetActive(true);
+		if (ObjectToShow != null) {
+			ObjectToShow.SetActive(true);
+		}
 		gameObject.SetActive(false);
 	}
 }

@@ -3,7 +3,7 @@ using Game;
 
 public class LevelResetter : MonoBehaviour, IResetable
 {
-    Vector2 startPosition;
+    Vector3 startPosition;
 
     void Start()
     {

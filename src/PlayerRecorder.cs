@@ -62,6 +62,7 @@ public class PlayerRecorder : MonoBehaviour {
 		public void StartRecording() {
 			isRecording = true;
 			currentRun = new RunRecord();
+			frame = 0;
 			deathes.Clear();
 		}
 		

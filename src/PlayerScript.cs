@@ -274,15 +274,17 @@ public class PlayerScript : MonoBehaviour, IResetable, IFixedUpdatable {
 			onPlayerDead(this);
 		}
 		moveStrategy.Reset ();
-		bool hasChangedContent = horizontalPosition != admob.horizontalPosition 
-				|| verticalPosition != admob.verticalPosition;
-		admob.horizontalPosition = horizontalPosition;
-		admob.verticalPosition = verticalPosition;
-		bannerHider.UpdateView ();
-		if (hasChangedContent) {
-			admob.Reconfigure();
-			AdmobLocationChange.IsAdmobVisible = true;
-			admob.Show();
+		if (admob != null) {
+			bool hasChangedContent = horizontalPosition != admob.horizontalPosition 
+					|| verticalPosition != admob.verticalPosition;
+			admob.horizontalPosition = horizontalPosition;
+			admob.verticalPosition = verticalPosition;
+			bannerHider.UpdateView ();
+			if (hasChangedContent) {
+				admob.Reconfigure();
+				AdmobLocationChange.IsAdmobVisible = true;
+				admob.Show();
+			}
 		}
 		levelManager.DeathCount ++;
 		if (!levelManager.IsInReplay) {

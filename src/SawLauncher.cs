@@ -133,6 +133,13 @@ public class SawLauncher : MonoBehaviour, IResetable {
 				break;
 			}
 		}
+		// Saws that left the level stay active, so with none free the pool takes one more.
+		if (newSaw == null) {
+			newSaw = InstantiateSaw();
+			sawsPool.Add(newSaw);
+			newSaw.transform.SetParent(transform);
+			newSaw.SetActive(true);
+		}
 		newSaw.transform.localScale = SawTemplate.transform.localScale;
 		newSaw.transform.localPosition = SawTemplate.transform.localPosition;
 		return newSaw;

@@ -24,6 +24,7 @@ public class TouchFactory
                             break;
                         case RuntimePlatform.WindowsPlayer:
                         case RuntimePlatform.WindowsEditor:
+                        default:
                             touch = new MouseTouch();
                             break;
                     }

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Game;
+using Game.Utils;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
@@ -170,6 +172,14 @@ public class LevelEndTests
 		Assert.False (spinner.gameObject.activeSelf);
 		Engine.Frame ();
 		Assert.Equal ("Level3", Application.loadedLevelName);
+
+		// A first ad with no MainCanvas has no spinner, and the level still goes on
+		Start ("Level2");
+		Finish ();
+		Harness.Find ("LevelCanvas").tag = "Untagged";
+		typeof (ChartboostAd).GetField ("loadingSpinner", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (ChartboostAd.Instance, null);
+		Harness.Click ("Next");
+		Assert.Equal ("Level3", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -292,5 +302,21 @@ public class LevelEndTests
 			Engine.Frame ();
 		}
 		Assert.Equal (50, Camera.main.GetComponent<PlayerRecorder> ().Deathes.Count);
+
+		// Past the cap the minimum goes
+		LruPriorityHeap<int> heap = new LruPriorityHeap<int> (2);
+		heap.Add (1);
+		heap.Add (3);
+		heap.Add (2);
+		Assert.Equal (new[] { 2, 3 }, heap.OrderBy (i => i));
+
+		// Recording started late counts its frames from then
+		PlayerRecorder recorder = Camera.main.GetComponent<PlayerRecorder> ();
+		Harness.Run (0.5f);
+		recorder.StartRecording ();
+		Harness.Run (0.2f);
+		Harness.Player.transform.position = new Vector3 (40, 0, 0);
+		Engine.Frame ();
+		Assert.Equal (11, recorder.Deathes.Single ().deathFame);
 	}
 }

@@ -158,6 +158,14 @@ public class LevelPlayTests
 		player.transform.position = new Vector3 (40, 0, 0);
 		Harness.Run (0.1f);
 		Assert.Equal (2, level.DeathCount);
+
+		// A scene with no ad plugin counts its deaths too
+		Engine.LoadScene ("Level2");
+		Harness.Find ("AdMobPlugin").SetActive (false);
+		Harness.Run (0.5f);
+		Harness.Player.transform.position = new Vector3 (40, 0, 0);
+		Harness.Run (0.1f);
+		Assert.Equal (1, Camera.main.GetComponent<LevelManager> ().DeathCount);
 	}
 
 	static void DiesOn (string hazard, string clip, float clipLength, Vector3 offset)
@@ -257,6 +265,12 @@ public class LevelPlayTests
 		Harness.Run (1f);
 		Transform saw = Harness.Find ("SawMoving").transform;
 		Assert.True (saw.position.x < 19.5f && saw.position.y > 3.5f);
+
+		// Saws launched out of the level never come back, and the launcher goes on
+		Settled ();
+		Harness.Find ("SawLauncher").GetComponent<SawLauncher> ().SawVelocity = new Vector2 (4, 0);
+		Harness.Run (10f);
+		Assert.Equal (5, UnityEngine.Object.FindObjectsOfType<CircularSaw> ().Count (s => s.name == "SawTemplate(Clone)"));
 	}
 
 	/// <summary>Drops the player onto the falling platform.</summary>
@@ -346,6 +360,14 @@ public class LevelPlayTests
 		player.transform.position = new Vector3 (5, 7, 0);
 		Harness.Run (0.04f);
 		Assert.Equal (Vector3.zero, player.transform.position);
+
+		// A Freezer with no message still pauses
+		Settled ();
+		GameObject bare = new GameObject ("BareFreezer");
+		bare.AddComponent<BoxCollider2D> ().isTrigger = true;
+		bare.AddComponent<Freezer> ();
+		Harness.Run (0.1f);
+		Assert.Equal (0f, Time.timeScale);
 	}
 
 	[Fact]

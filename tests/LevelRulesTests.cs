@@ -111,6 +111,8 @@ public class LevelRulesTests
 		Assert.Equal (new[] { 0, 1, 2 }, Order (pingPong, false, 6));
 		Assert.Equal (new[] { 0, 1, 2, 0, 1 }, Order (cycled, true, 5));
 		Assert.Equal (new[] { 0, 1, 2 }, Order (cycled, false, 6));
+		path.Points = new[] { path.Points [0] };
+		Assert.Equal (new[] { 0, 0, 0 }, Order (pingPong, true, 3));
 	}
 
 	[Fact]

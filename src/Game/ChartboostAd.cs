@@ -3,7 +3,7 @@
  * loading spinner. A caller can pass an action, which is pushed on a stack. When the SDK reports
  * that the interstitial was dismissed or failed to load, the spinner is hidden and every queued
  * action runs, newest first. The spinner is built on demand from a prefab under the first object
- * tagged MainCanvas.
+ * tagged MainCanvas; with no such object, no spinner shows and the actions still run.
  */
 using System;
 using System.Collections.Generic;
@@ -82,7 +82,9 @@ namespace Game
 
 		private void fireInterestialClosed() {
 			
-			LoadingSpinner.Hide ();
+			if (LoadingSpinner != null) {
+				LoadingSpinner.Hide ();
+			}
 			/// Fire event
 			while (actions.Count > 0) {
 				Action action = actions.Pop();
@@ -95,7 +97,7 @@ namespace Game
 		}
 
 		public void ShowInterestial (bool showProgress, CBLocation location, Action onInterstialClosed) {
-			if (showProgress) {
+			if (showProgress && LoadingSpinner != null) {
 				LoadingSpinner.Show();
 			}
 

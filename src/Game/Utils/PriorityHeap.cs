@@ -1,7 +1,8 @@
 /*
  * A list-backed collection ordered by a comparer, or by the default one if none is given. Add
  * appends an item and moves it toward index 0 while it compares lower than the entry at half its
- * index. Peek reads index 0. The ICollection members act directly on the list.
+ * index. Peek reads index 0, and RemoveMin takes it out. The ICollection members act directly on
+ * the list.
  */
 namespace Game.Utils
 {
@@ -70,8 +71,20 @@ namespace Game.Utils
 		
 		public T RemoveMin ()
 		{
-			T returnvalue = array [array.Count - 1];
+			T returnvalue = array [0];
+			array [0] = array [array.Count - 1];
 			array.RemoveAt (array.Count - 1);
+			// The last entry, moved to index 0, goes down while a child compares lower; index i's
+			// children are 2i and 2i+1, and index 0's only child is 1.
+			for (int i = 0, child = 1; child < array.Count; i = child, child = 2 * i) {
+				if (i > 0 && child + 1 < array.Count && comparer.Compare (array [child + 1], array [child]) < 0)
+					child++;
+				if (comparer.Compare (array [child], array [i]) >= 0)
+					break;
+				T temp = array [i];
+				array [i] = array [child];
+				array [child] = temp;
+			}
 			return returnvalue;
 		}
 		
@@ -85,7 +98,7 @@ namespace Game.Utils
 			array.Add (element);
 			// Example with ints: adding 3 to [1, 5] starts at i=2; 3<5, so they swap to give [1,
 			// 3, 5]. At i=1, 3 is not below 1, so the loop stops.
-			for (int i = array.Count - 1; i > 0 && comparer.Compare(array[i], array[i/2]) == -1; i /= 2)
+			for (int i = array.Count - 1; i > 0 && comparer.Compare(array[i], array[i/2]) < 0; i /= 2)
 			{
 				T temp = array [i];
 				array [i] = array [i / 2];
