@@ -22,7 +22,7 @@ public class PlayerRecorder : MonoBehaviour {
 		
 		public PlayerRecorder() {
 			// The comparer inverts RunRecord's distance order, so a longer run compares as smaller
-			// than a shorter one.
+			// than a shorter one; the win compares above every death, so the cap never drops it.
 			deathes = new LruPriorityHeap<RunRecord>(50, new RunRecordComparer());
 		}
 
@@ -84,6 +84,9 @@ public class PlayerRecorder : MonoBehaviour {
 			#region IComparer implementation
 				public int Compare (RunRecord x, RunRecord y)
 				{
+					if (x.isWin != y.isWin) {
+						return x.isWin ? 1 : -1;
+					}
 					return y.CompareTo(x);
 				}
 			#endregion

@@ -303,6 +303,12 @@ public class LevelEndTests
 		}
 		Assert.Equal (50, Camera.main.GetComponent<PlayerRecorder> ().Deathes.Count);
 
+		// The win, longer than every death, outlasts the cap
+		Harness.Fling (390, 280);
+		Harness.Run (2f);
+		Finish ();
+		Assert.Contains (Camera.main.GetComponent<PlayerRecorder> ().Deathes, r => r.isWin);
+
 		// Past the cap the minimum goes
 		LruPriorityHeap<int> heap = new LruPriorityHeap<int> (2);
 		heap.Add (1);
@@ -311,6 +317,7 @@ public class LevelEndTests
 		Assert.Equal (new[] { 2, 3 }, heap.OrderBy (i => i));
 
 		// Recording started late counts its frames from then
+		Start ("Level2");
 		PlayerRecorder recorder = Camera.main.GetComponent<PlayerRecorder> ();
 		Harness.Run (0.5f);
 		recorder.StartRecording ();
