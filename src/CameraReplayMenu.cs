@@ -45,7 +45,7 @@ public class CameraReplayMenu : MonoBehaviour
         Level level = LevelGameManager.GetInstance().GetLevelFromScene(Application.loadedLevelName);
         if (level != null)
         {
-            ((PlayGamesPlatform)GooglePlayGames.PlayGamesPlatform.Instance).ShowLeaderboardUI(level.leaderboardId);
+            PlayGamesPlatform.Instance.ShowLeaderboardUI(level.leaderboardId);
         }
     }
     public void OnStatsClick()

@@ -42,7 +42,7 @@ public class CameraScript : MonoBehaviour
 
 	void Start ()
 	{
-		float targetaspect = (float)Screen.width / (float)Screen.height;
+		float targetaspect = (float)Screen.width / Screen.height;
 		// Scales the size by DefaultAspect over the real aspect, so size 5 on a 2.0-aspect screen
 		// with DefaultAspect 1.6 becomes 5 / 2 × 1.6 = 4.
 		camera.orthographicSize = camera.orthographicSize / targetaspect * DefaultAspect;

@@ -297,7 +297,7 @@ public class PlayerMoveStrategy : IMoveStrategy
     private Vector2 CalculateVelocity(Vector2 pos)
     {
         Vector2 v = new Vector2(pos.x - player.rigidbody2D.position.x, pos.y - player.rigidbody2D.position.y);
-        float factor = (float)Math.Min(v.magnitude, MaxForce);
+        float factor = Math.Min(v.magnitude, MaxForce);
         float magnitude = (float)Math.Sqrt(2 * factor * Physics2D.gravity.magnitude);
         Vector2 velocity = v.normalized * magnitude;
 

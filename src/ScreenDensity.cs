@@ -31,6 +31,6 @@ public class ScreenDensity
 	public static int DpToPx (float dp)
 	{	
 		// At 320 dpi, 10 dp gives 10*2+0.5 = 20.5, which truncates to 20.
-		return (int) (dp * ((float) DensityDpi / (float) DEFAULT_DPI) + 0.5f);
+		return (int) (dp * (DensityDpi / DEFAULT_DPI) + 0.5f);
 	}
 }

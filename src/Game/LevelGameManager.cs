@@ -29,8 +29,8 @@ namespace Game
         {
             get
             {
-                float w = (float)Screen.width / (float)levelMgr.Width;
-                float h = (float)Screen.height / (float)levelMgr.Height;
+                float w = (float)Screen.width / levelMgr.Width;
+                float h = (float)Screen.height / levelMgr.Height;
                 return Math.Min(w, h);
             }
         }
@@ -179,7 +179,7 @@ namespace Game
         public static int GetStars(float levelTimeValue, float goodLevelTime, int maxStars)
         {
             int res = (int)Math.Round(maxStars - (levelTimeValue - goodLevelTime) /
-                ((float)goodLevelTime / (float)maxStars));
+                (goodLevelTime / maxStars));
             return Math.Min(Math.Max(res, 0), maxStars);
             
         }
