@@ -40,7 +40,6 @@ public class CircularSaw : AbstractEnemy, IResetable {
 			/// Select random resource
 			int selected = RandomUtils.RandomRange(0, PlayerKill.Length);
 			AudioClip clip = PlayerKill[selected];
-			float atVolume = audio.volume;
 
 			audio.volume = 1;
 			audio.PlayOneShot(clip, 1);

@@ -43,10 +43,7 @@ class MagniteGrabber : MonoBehaviour
 	{
 		objectToGrab.transform.parent = GameObject.Find ("Middle").transform;
 		MenuManager.ShowMenu (GameObject.Find ("LevelCanvas"), "LevelEnd");
-		PlayerRecordRunner playe = Camera.main.GetComponent<PlayerRecordRunner> ();
-		
-		
-		playe.StartPlay ();
+		Camera.main.GetComponent<PlayerRecordRunner> ().StartPlay ();
 		
 		Destroy(objectToGrab);
         Destroy(this.gameObject);

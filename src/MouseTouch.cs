@@ -13,8 +13,7 @@ public class MouseTouch : ITouch
     public TouchData GetTouchPosition(int idx)
     {
         Vector3 deltaPosition = new Vector3(Input.GetAxis("Mouse X"), Input.GetAxis("Mouse Y"), 0);
-        TouchData data = new TouchData(deltaPosition, Input.mousePosition);
-        return data;
+        return new TouchData(deltaPosition, Input.mousePosition);
     }
 
 

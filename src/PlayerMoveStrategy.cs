@@ -160,7 +160,6 @@ public class PlayerMoveStrategy : IMoveStrategy
 
             if (collision.contacts.Length == 1)
             {
-                ECollisionState saveState = state;
                 collision = GetSuitableCollision(ref state);
 
                 if (state == ECollisionState.COLLISION_ENTER ||

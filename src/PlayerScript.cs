@@ -212,8 +212,7 @@ public class PlayerScript : MonoBehaviour, IResetable, IFixedUpdatable {
 	}
 
 	private void PlayRandomSource(AudioClip[] clips) {
-		int num = RandomUtils.RandomRange (0, clips.Length);
-		audio.PlayOneShot(clips[num]);
+		audio.PlayOneShot(clips[RandomUtils.RandomRange (0, clips.Length)]);
 	}
 	
 	public void PlaySnap() {
