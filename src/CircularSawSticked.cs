@@ -13,8 +13,8 @@ public class CircularSawSticked : CircularSaw {
 
 	protected override float OnPlayerDie (PlayerScript player)
 	{
-		float sz = base.OnPlayerDie (player);
-		audio.PlayDelayed (sz);
-		return sz;
+		float delay = base.OnPlayerDie (player);
+		audio.PlayDelayed (delay);
+		return delay;
 	}
 }

@@ -12,14 +12,14 @@ public class NullPathRenderer : IPathRenderer
 	{
 	}
 
-	int VertexCount_ = 0;
+	int vertexCount = 0;
 	
 	public int VertexCount {
 		get {
-			return VertexCount_;
+			return vertexCount;
 		}
 		set {
-			VertexCount_ = value;
+			vertexCount = value;
 		}
 	}
 	

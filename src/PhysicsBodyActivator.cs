@@ -44,10 +44,10 @@ public class PhysicsBodyActivator : MonoBehaviour
     private void EnableBody(bool value)
     {
         // Iterate through all colliders
-        foreach (Collider2D enemy in colliders)
+        foreach (Collider2D coll in colliders)
         {
             // Enable/disable physics
-            enemy.enabled = value;
+            coll.enabled = value;
             
         }
 
