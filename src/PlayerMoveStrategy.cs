@@ -257,7 +257,7 @@ public class PlayerMoveStrategy : IMoveStrategy
                 break;
             case ETouchType.SIDE_WALL_LEFT:
             case ETouchType.SIDE_WALL_RIGH:
-                if (sideJumps < 1)
+                if (sideJumps < MaxSideJumps)
                 {
                     res = true;
                 }
