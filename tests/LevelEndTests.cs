@@ -9,7 +9,7 @@ using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 6 to 10 and 18: the magnet finish, results, replay, level-end actions, banner and saves.</summary>
+/// <summary>The magnet finish, results, replay, level-end actions, banner and saves.</summary>
 public class LevelEndTests
 {
 	/// <summary>A platform whose reports all fail.</summary>

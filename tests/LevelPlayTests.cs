@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 5, 11 and 12: level play started from the example's level scenes.</summary>
+/// <summary>Level play started from the example's level scenes.</summary>
 public class LevelPlayTests
 {
 	static PlayerScript Settled ()

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 13 to 17: the Menu scene's theme slider, level choice, texts, music and intro.</summary>
+/// <summary>The Menu scene's theme slider, level choice, texts, music and intro.</summary>
 public class MenuTests
 {
 	static RectTransform[] Items ()
